@@ -43,10 +43,9 @@ public class AtmoAdjust : MonoBehaviour
 
     void Update()
     {
-        // yrot holds only this frame's step, not the total spin: 50 degrees per second at 0.02 s
-        // gives 1 degree.
-        yrot = Time.deltaTime * speed;
-        transform.Rotate(0, yrot, 0, Space.Self);
+        // yrot holds the total spin: 50 degrees per second adds 1 degree a frame of 0.02 s.
+        yrot += Time.deltaTime * speed;
+        transform.Rotate(0, Time.deltaTime * speed, 0, Space.Self);
 
         //color
         red = sliderRed.value;
@@ -67,15 +66,14 @@ public class AtmoAdjust : MonoBehaviour
     public void xSlider(Slider slider)
     {
         xrot = slider.value;
-        // Rebuilds the whole rotation, with yrot as the last frame's step rather than the
-        // accumulated spin.
-        transform.rotation = Quaternion.Euler(xrot, yrot, zrot);
+        // Rebuilds the whole rotation: the tilt, then the accumulated spin about the tilted axis.
+        transform.rotation = Quaternion.Euler(xrot, 0, zrot) * Quaternion.Euler(0, yrot, 0);
     }
 
     public void zSlider(Slider slider)
     {
         zrot = slider.value;
-        transform.rotation = Quaternion.Euler(xrot, yrot, zrot);
+        transform.rotation = Quaternion.Euler(xrot, 0, zrot) * Quaternion.Euler(0, yrot, 0);
     }
 
     public void scaleSlider(Slider slider)

@@ -76,10 +76,9 @@ public class BaseAdjust : MonoBehaviour
 
     void Update()
     {
-        // yrot holds only this frame's step, so the tilt sliders rebuild the rotation with that
-        // step rather than the total spin.
-        yrot = Time.deltaTime * speed;
-        transform.Rotate(0, yrot, 0, Space.Self);
+        // yrot holds the total spin, so the tilt sliders rebuild the rotation without losing it.
+        yrot += Time.deltaTime * speed;
+        transform.Rotate(0, Time.deltaTime * speed, 0, Space.Self);
 
         //color
         red = sliderRed.value;
@@ -116,13 +115,13 @@ public class BaseAdjust : MonoBehaviour
     public void xSlider(Slider slider)
     {
         xrot = slider.value;
-        transform.rotation = Quaternion.Euler(xrot, yrot, zrot);
+        transform.rotation = Quaternion.Euler(xrot, 0, zrot) * Quaternion.Euler(0, yrot, 0);
     }
 
     public void zSlider(Slider slider)
     {
         zrot = slider.value;
-        transform.rotation = Quaternion.Euler(xrot, yrot, zrot);
+        transform.rotation = Quaternion.Euler(xrot, 0, zrot) * Quaternion.Euler(0, yrot, 0);
     }
 
     public void scaleSlider(Slider slider)

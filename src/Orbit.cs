@@ -70,6 +70,7 @@ public class Orbit : MonoBehaviour
     {
         radius = slider.value;
         transform.position = ((transform.position - center.position).normalized * radius) + center.position;
+        startingPosition = ((startingPosition - center.position).normalized * radius) + center.position;
     }
 
     public void SpeedAdjust(Slider slider)

@@ -43,7 +43,7 @@ public class JobTests
         Run("Planet speedSlider 100", "frames 2");
         Near(Quaternion.AngleAxis(5, Vector3.up), At("Planet").rotation);
         Run("Planet xSlider 30");
-        Near(Quaternion.AngleAxis(2, Vector3.up) * Quaternion.AngleAxis(30, new Vector3(1, 0, 0)), At("Planet").rotation);
+        Near(Quaternion.AngleAxis(30, new Vector3(1, 0, 0)) * Quaternion.AngleAxis(5, Vector3.up), At("Planet").rotation);
         Run("Planet scaleSlider 2");
         Assert.Equal(new Vector3(2, 2, 2), At("Planet").localScale);
     }
@@ -107,7 +107,7 @@ public class JobTests
         Run("Atmosphere speedSlider 100", "frames 1");
         Near(Quaternion.AngleAxis(3, Vector3.up), At("Atmosphere").rotation);
         Run("Atmosphere zSlider 30", "Atmosphere scaleSlider 1.5");
-        Near(Quaternion.AngleAxis(2, Vector3.up) * Quaternion.AngleAxis(30, new Vector3(0, 0, 1)), At("Atmosphere").rotation);
+        Near(Quaternion.AngleAxis(30, new Vector3(0, 0, 1)) * Quaternion.AngleAxis(3, Vector3.up), At("Atmosphere").rotation);
         Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), At("Atmosphere").localScale);
     }
 
@@ -172,6 +172,9 @@ public class JobTests
         Vector3 before = At("Moon").position;
         Run("frames 1");
         Near(Quaternion.AngleAxis(-1, Vector3.up) * before, At("Moon").position);
+        // An axis change then glides back to the start point at the new radius.
+        Run("Moon AxisAdjust 1", "frames 4");
+        Near(new Vector3(3, 0, 0), At("Moon").position);
     }
 
     [Fact]
